@@ -1,0 +1,92 @@
+using UnityEngine;
+
+/// <summary>
+/// Level buttons respond only in Menu. A popup blocks them until its slide-out finishes.
+/// </summary>
+public class MenuOSFController : MonoBehaviour {
+	
+	enum State {Menu, GatePopup, Transition};
+	State state;
+
+	MenuPopup menuPopup;
+	Gate currGate;
+
+	void Awake ()
+	{
+		menuPopup = ((GameObject)Instantiate(C.i.MenuPopUpPrefab)).GetComponent<MenuPopup>();
+	}
+
+	void OnEnable ()
+	{
+		EventManager.GateOSF += GateClick;
+		EventManager.ButtonClicked += ButtonClicked;
+		EventManager.FinishOSFTrans += FinishOSFTransition;
+		EventManager.ClickCancel += RemovePopup;
+		EventManager.ClickOK += RemovePopup;
+		EventManager.StageStart += GatetoPopupOnMenuShow;
+	}
+
+	void OnDisable ()
+	{
+		EventManager.GateOSF -= GateClick;
+		EventManager.ButtonClicked -= ButtonClicked;
+		EventManager.FinishOSFTrans -= FinishOSFTransition;
+		EventManager.ClickCancel -= RemovePopup;
+		EventManager.ClickOK -= RemovePopup;
+		EventManager.StageStart -= GatetoPopupOnMenuShow;
+	}
+
+	void GateClick (Gate gate)
+	{
+		if(state != State.Menu)
+			return;
+		// Only records the gate; MenuPopup shows it on the same GateOSF event.
+		state = State.GatePopup;
+		currGate = gate;
+	}
+
+	void RemoveAndOpen ()
+	{
+		currGate.OpenGate();
+		currGate.RefreshGate();
+		EventManager.RaiseRefreshMenu();
+		RemovePopup();
+	}
+	void RemovePopup ()
+	{
+		// OK and Cancel both come here. State stays Transition until FinishOSFTrans.
+		state = State.Transition;
+		menuPopup.StartTransOut();
+	}
+
+	void FinishOSFTransition ()
+	{
+		// FinishOSFTrans also fires when a popup finishes sliding in, so only a pending removal
+		// returns to Menu.
+		if(state == State.Transition)
+		{
+			state = State.Menu;
+		}
+	}
+
+	void ButtonClicked (LevelButton button)
+	{
+		if(state != State.Menu)
+			return;
+
+		Analytics.LogSelectLevel(button.LvlSettings.LevelNumber,Analytics.LevelButonState.open);
+
+		LevelLoader.BeginLevelLoading(button.LvlSettings, false);
+
+	}
+
+	private void GatetoPopupOnMenuShow ()
+	{
+		if(Settings.GateToPopupOnMenu!=null)
+		{
+			EventManager.RaiseGateOSF(Settings.GateToPopupOnMenu);
+			// Cleared so the gate pops up only once.
+			Settings.GateToPopupOnMenu = null;
+		}
+	}
+}
