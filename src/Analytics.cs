@@ -248,7 +248,7 @@ public class Analytics : MonoBehaviour
 		// World purchases get the world number appended, as in "World3". Other item types send the
 		// bare enum name.
 		eventParams.Add("item_purchased",				item.ToString() + (item == ItemType.World? gate.LevelNumber.world.ToString("0") : string.Empty));
-		eventParams.Add("localised_price",				new Regex(@"[^\d\.\,]").Replace("gate.localisedPrice", string.Empty));
+		eventParams.Add("localised_price",				new Regex(@"[^\d\.\,]").Replace(gate.localisedPrice ?? string.Empty, string.Empty));
 		LogEvent(eventName, eventParams);
 	}
 
@@ -265,7 +265,7 @@ public class Analytics : MonoBehaviour
 		eventParams.Add("level_id",						gate.LevelNumber.lvl.ToString("0"));
 		eventParams.Add("gate_type",					gate.Type.ToString());
 		eventParams.Add("item_purchased",				item.ToString() + (item == ItemType.World? gate.LevelNumber.world.ToString("0") : string.Empty));
-		eventParams.Add("localised_price",				new Regex(@"[^\d\.\,]").Replace("gate.localisedPrice", string.Empty));
+		eventParams.Add("localised_price",				new Regex(@"[^\d\.\,]").Replace(gate.localisedPrice ?? string.Empty, string.Empty));
 		eventParams.Add("total_player_stars_collected",	Settings.StarsCollected.ToString("0"));
 		LogEvent(eventName, eventParams);
 	}
@@ -302,7 +302,11 @@ public class Analytics : MonoBehaviour
 	/// <param name="level">Level</param>
 	public static void LogSimpleQuitGame(LevelNumber level)
 	{
-
+		var eventName = "Quit Game";
+		var eventParams = new Dictionary<string, string>();
+		eventParams.Add("episode_id",		level.world.ToString("0"));
+		eventParams.Add("level_id",			level.lvl.ToString("0"));
+		LogEvent(eventName, eventParams);
 	}
 	#endregion
 	

@@ -251,6 +251,7 @@ public class C : MonoBehaviour
 
     void Start()
     {
+		Analytics.Init();
 		Analytics.LogGameStart();
 	}
 

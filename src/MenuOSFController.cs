@@ -13,7 +13,8 @@ public class MenuOSFController : MonoBehaviour {
 
 	void Awake ()
 	{
-		menuPopup = ((GameObject)Instantiate(C.i.MenuPopUpPrefab)).GetComponent<MenuPopup>();
+		// The popup survives scene loads, so a return to the menu reuses it.
+		menuPopup = MenuPopup.i ? MenuPopup.i : ((GameObject)Instantiate(C.i.MenuPopUpPrefab)).GetComponent<MenuPopup>();
 	}
 
 	void OnEnable ()
@@ -24,6 +25,9 @@ public class MenuOSFController : MonoBehaviour {
 		EventManager.ClickCancel += RemovePopup;
 		EventManager.ClickOK += RemovePopup;
 		EventManager.StageStart += GatetoPopupOnMenuShow;
+		EventManager.StarGateCheat += RemoveAndOpen;
+		EventManager.ClickShareUnlock += ShareUnlock;
+		EventManager.ClickInviteUnlock += InviteUnlock;
 	}
 
 	void OnDisable ()
@@ -34,6 +38,9 @@ public class MenuOSFController : MonoBehaviour {
 		EventManager.ClickCancel -= RemovePopup;
 		EventManager.ClickOK -= RemovePopup;
 		EventManager.StageStart -= GatetoPopupOnMenuShow;
+		EventManager.StarGateCheat -= RemoveAndOpen;
+		EventManager.ClickShareUnlock -= ShareUnlock;
+		EventManager.ClickInviteUnlock -= InviteUnlock;
 	}
 
 	void GateClick (Gate gate)
@@ -52,6 +59,28 @@ public class MenuOSFController : MonoBehaviour {
 		EventManager.RaiseRefreshMenu();
 		RemovePopup();
 	}
+
+	void ShareUnlock ()
+	{
+		Analytics.LogFBShare(currGate.LevelNumber);
+		Social.localUser.Authenticate(SocialAnswered);
+	}
+
+	void InviteUnlock ()
+	{
+		Analytics.LogFBInviteFriends(currGate.LevelNumber);
+		Social.localUser.Authenticate(SocialAnswered);
+	}
+
+	void SocialAnswered (bool success)
+	{
+		// Opens only once the player is signed in to the social platform.
+		if(success)
+			RemoveAndOpen();
+		else
+			EventManager.RaisePopUpOSF("Not signed in");
+	}
+
 	void RemovePopup ()
 	{
 		// OK and Cancel both come here. State stays Transition until FinishOSFTrans.

@@ -8,6 +8,7 @@ public class TriggeredDoor : MonoBehaviour {
 	public TextMesh		textToDisplay;
 	
 	public float		openDuration 	= 1.0f;
+	public DoorTimer	doorTimer;
 	
 	private Fader		fader;
 	
@@ -64,7 +65,7 @@ public class TriggeredDoor : MonoBehaviour {
 			textToDisplay.text = (openDuration - elapsedTime).ToString("0.0");
 		if(_state == DoorState.CLOSED)
 			textToDisplay.text = openDuration.ToString("0.0");
-		
+		doorTimer.UpdateTimer(_state == DoorState.OPEN ? openDuration - elapsedTime : openDuration);
 	}
 	void OpenDoor(){
 		fader.fadeRendererOff();

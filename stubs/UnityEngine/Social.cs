@@ -1,4 +1,5 @@
-// Stand-in for Unity's social platform (achievements): nobody is signed in, so every report fails.
+// Stand-in for Unity's social platform (game centre, a sign-in service): nobody is signed in, so
+// every sign-in and every report fails.
 using System;
 
 namespace UnityEngine
@@ -6,5 +7,12 @@ namespace UnityEngine
 	public static class Social
 	{
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { callback(false); }
+
+		public static LocalUser localUser = new LocalUser();
+
+		public class LocalUser
+		{
+			public void Authenticate(Action<bool> callback) { callback(false); }
+		}
 	}
 }
