@@ -67,9 +67,10 @@ namespace UnityEngine
 			Input.prevKeys = new HashSet<string>(Input.keys);
 		}
 
-		/// Drops every object, scene, resource and input; time starts again. PlayerPrefs is read again from its file.
+		/// Drops every object (scene objects as at a level load), scene, resource and input; time starts again. PlayerPrefs is read again from its file.
 		public static void Reset()
 		{
+			foreach (GameObject g in SceneObjects) Kill(g);
 			foreach (GameObject g in objects) g.destroyed = true;
 			foreach (Component c in comps) c.destroyed = true;
 			objects.Clear(); comps.Clear(); doomed.Clear(); scenes.Clear(); resources.Clear();
