@@ -50,18 +50,18 @@ public class DebugSwipeWorldButton : MonoBehaviour {
 		{
 			b.renderer.enabled = true;
 			b.circ.renderer.enabled = true;
-			another.SetActive(true);
+			b.another.SetActive(true);
 			if (b.type == SwipeType.Left && MenuWorldController.Instance.CurrLevelNum.world == 1)
 			{
 				b.renderer.enabled = false;
 				b.circ.renderer.enabled = false;
-				another.SetActive(false);
+				b.another.SetActive(false);
 			}
 			if (b.type == SwipeType.Right && MenuWorldController.Instance.CurrLevelNum.world == 6)
 			{
 				b.renderer.enabled = false;
 				b.circ.renderer.enabled = false;
-				another.SetActive(false);
+				b.another.SetActive(false);
 			}
 		}
 	}
