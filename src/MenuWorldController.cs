@@ -153,11 +153,12 @@ public class MenuWorldController : MonoBehaviour {
 
 	public static void QueueLevelButtonToLoad(string thumbName, SpriteRenderer sr)
 	{
-		// Created on first use. The first renderer queued for a name wins.
+		// Created on first use. The first renderer queued for a name wins while it lives, so a
+		// world rebuilt before its thumbnails loaded still gets them.
 		if(thumbLoadingQueue == null)
 			thumbLoadingQueue = new Dictionary<string, SpriteRenderer>();
-		if(!thumbLoadingQueue.ContainsKey(thumbName))
-			thumbLoadingQueue.Add(thumbName, sr);
+		if(!thumbLoadingQueue.ContainsKey(thumbName) || thumbLoadingQueue[thumbName] == null)
+			thumbLoadingQueue[thumbName] = sr;
 	}
 
 	private void loadThumbFromQueue ()

@@ -23,16 +23,18 @@ public abstract class GameTest : IDisposable
 		Settings.CurrLevel = null;
 		Settings.GateToPopupOnMenu = null;
 		Settings.AllHardOpen = false;
-		Static(typeof(FlurryAnalyticsListener), "_instanceFound", false);
-		Static(typeof(NodePool), "nodes", null);
+		Static(typeof(FlurryAnalyticsListener), "_instanceFound").SetValue(null, false);
+		Static(typeof(Analytics), "_currUserId").SetValue(null, null);
+		var pool = (System.Collections.IList)Static(typeof(NodePool), "nodes").GetValue(null);
+		if (pool != null) pool.Clear();
 		Console.SetOut(log);
 		Console.SetError(log);
 		Runner.Setup();
 	}
 
-	static void Static(Type type, string field, object value)
+	static FieldInfo Static(Type type, string field)
 	{
-		type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
+		return type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic);
 	}
 
 	public void Dispose()
