@@ -9,13 +9,13 @@ public static class LevelLoader {
 	static LevelSettings levelToLoad;
 
 	/// <summary>
-	/// Chooses the level and starts the stage's out-transition; leaving a level logs its quit.
-	/// Both callers pass false for immediately, so the transition always runs.
+	/// Chooses the level and starts the stage's out-transition; leaving a level in play logs its
+	/// quit. Both callers pass false for immediately, so the transition always runs.
 	/// </summary>
 	public static void BeginLevelLoading (LevelSettings level, bool immediately)
 	{
 		levelToLoad = level;
-		if(Settings.CurrLevelNum.world > 0)
+		if(Settings.CurrLevelNum.world > 0 && !Stage.IsInTransition)
 			Stage.i.OnMidQuit();
 		Stage.i.StartTransOut();
 	}
