@@ -248,7 +248,7 @@ public class Analytics : MonoBehaviour
 		// World purchases get the world number appended, as in "World3". Other item types send the
 		// bare enum name.
 		eventParams.Add("item_purchased",				item.ToString() + (item == ItemType.World? gate.LevelNumber.world.ToString("0") : string.Empty));
-		eventParams.Add("localised_price",				new Regex(@"[^\d\.\,]").Replace(gate.localisedPrice ?? string.Empty, string.Empty));
+		eventParams.Add("localised_price",				new Regex(@"[^\d\.\,]").Replace(gate.localisedPrice, string.Empty));
 		LogEvent(eventName, eventParams);
 	}
 
@@ -265,7 +265,7 @@ public class Analytics : MonoBehaviour
 		eventParams.Add("level_id",						gate.LevelNumber.lvl.ToString("0"));
 		eventParams.Add("gate_type",					gate.Type.ToString());
 		eventParams.Add("item_purchased",				item.ToString() + (item == ItemType.World? gate.LevelNumber.world.ToString("0") : string.Empty));
-		eventParams.Add("localised_price",				new Regex(@"[^\d\.\,]").Replace(gate.localisedPrice ?? string.Empty, string.Empty));
+		eventParams.Add("localised_price",				new Regex(@"[^\d\.\,]").Replace(gate.localisedPrice, string.Empty));
 		eventParams.Add("total_player_stars_collected",	Settings.StarsCollected.ToString("0"));
 		LogEvent(eventName, eventParams);
 	}

@@ -57,7 +57,6 @@ namespace UnityEngine
 		public Material() { name = "Default-Material"; }
 		public Material(Material source) { name = source.name; color = source.color; mainTextureScale = source.mainTextureScale; }
 		public void SetColor(string property, Color c) { color = c; }
-		public Color GetColor(string property) { return color; }
 	}
 
 	public class Sprite : Object { }

@@ -17,11 +17,8 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && held && !wasHeld; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !held && wasHeld; }
 
-		public static bool GetKey(string name) { return keys.Contains(name); }
 		public static bool GetKeyDown(string name) { return keys.Contains(name) && !prevKeys.Contains(name); }
 		public static bool GetKeyUp(string name) { return !keys.Contains(name) && prevKeys.Contains(name); }
-		public static bool GetKey(KeyCode key) { return GetKey(Name(key)); }
-		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(Name(key)); }
 		public static bool GetKeyUp(KeyCode key) { return GetKeyUp(Name(key)); }
 		static string Name(KeyCode key) { return key.ToString().ToLowerInvariant(); }
 	}
