@@ -42,6 +42,8 @@ public abstract class GameTest : IDisposable
 		Console.SetOut(stdout);
 		Console.SetError(stderr);
 		File.Delete(PlayerPrefs.FilePath);
+		// The engine logs a script's exception and goes on, as Unity does: here it fails the test.
+		Assert.DoesNotContain("Exception", Log);
 	}
 
 	protected string Log { get { return log.ToString(); } }
