@@ -11,10 +11,13 @@ public class ObstacleTests : InLevel
 	public void LaserRecoloursExitShowsUnderPathAndGluonPushesTheBlock()
 	{
 		EnterLevel11();
-		Draw(-700, -300, 700, -300);
+		Draw(-700, -300, 700, -300, 33);
 		Assert.Equal(Color.red, Tint("Muon"));
 		Assert.Equal(Color.white, Line("Muon", "PathLine").material.color);
 		Assert.Equal(Color.red, Line("Muon", "PathLine", 1).material.color);
+		Assert.True(Line("Muon", "UnderPath").enabled);
+		// Pressed again on its last segment in the exit at the next frame, which has no physics step: it enters again.
+		Run("down " + At(630, -300), "frames 3", "up " + At(630, -300));
 		Assert.True(Line("Muon", "UnderPath").enabled);
 		Run("down 324 1068", "move 324 1308", "frames 20");
 		Assert.Equal("(-700.0, 630.0, 0.0)", Pos("Block"));

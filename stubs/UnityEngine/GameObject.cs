@@ -31,6 +31,7 @@ namespace UnityEngine
 			if (activeSelf == value) return;
 			activeSelf = value;
 			Host.Sync(this);
+			if (!value) Physics.Leave();
 		}
 
 		internal Component Attach(Component c)

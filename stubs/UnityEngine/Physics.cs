@@ -6,7 +6,8 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled = true;
+		bool en = true;
+		public bool enabled { get { return en; } set { en = value; if (!value) Physics.Leave(); } }
 	}
 
 	public class BoxCollider : Collider
@@ -134,12 +135,15 @@ namespace UnityEngine
 			}
 			List<Collider[]> old = pairs;
 			pairs = now;
-			foreach (Collider[] p in now)
+			foreach (Collider[] p in now.ToArray())
 				Send(p, Find(old, p) ? "OnTriggerStay" : "OnTriggerEnter");
 			foreach (Collider[] p in old)
 				if (!Find(now, p) && live.Exists(c => ReferenceEquals(c, p[0])) && live.Exists(c => ReferenceEquals(c, p[1])))
 					Send(p, "OnTriggerExit");
 		}
+
+		/// A collider switched off, or on an object made inactive, leaves its pairs at once (no OnTriggerExit), so it enters again.
+		internal static void Leave() { pairs.RemoveAll(p => !p[0].enabled || !p[1].enabled || !p[0].gameObject.live || !p[1].gameObject.live); }
 
 		static bool Find(List<Collider[]> l, Collider[] p) { return l.Exists(q => ReferenceEquals(q[0], p[0]) && ReferenceEquals(q[1], p[1])); }
 
