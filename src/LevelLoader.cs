@@ -7,15 +7,20 @@ using UnityEngine;
 public static class LevelLoader {
 
 	static LevelSettings levelToLoad;
+	// A leave is under way, from BeginLevelLoading or LoadNext until LoadLevel loads the scene.
+	static bool leaving;
 
 	/// <summary>
-	/// Chooses the level and starts the stage's out-transition; leaving a level in play logs its
-	/// quit. Both callers pass false for immediately, so the transition always runs.
+	/// Chooses the level and starts the stage's out-transition, once per leave; leaving a level
+	/// logs its quit. Both callers pass false for immediately, so the transition always runs.
 	/// </summary>
 	public static void BeginLevelLoading (LevelSettings level, bool immediately)
 	{
+		if(leaving)
+			return;
+		leaving = true;
 		levelToLoad = level;
-		if(Settings.CurrLevelNum.world > 0 && !Stage.IsInTransition)
+		if(Settings.CurrLevelNum.world > 0)
 			Stage.i.OnMidQuit();
 		Stage.i.StartTransOut();
 	}
@@ -43,6 +48,7 @@ public static class LevelLoader {
 				Analytics.LogGateOpened(gate, Analytics.GateOpenedSource.from_level);
 			}
 		}
+		leaving = true;
 		levelToLoad = next;
 		Stage.i.StartLevelExit();
 	}
@@ -52,6 +58,7 @@ public static class LevelLoader {
 	/// </summary>
 	public static void LoadLevel ()
 	{
+		leaving = false;
 		Settings.CurrLevel = levelToLoad;
 		SaveManager.AddPlaythrough(levelToLoad.LevelNumber);
 		Application.LoadLevel(levelToLoad.SceneName);

@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable
 		Settings.AllHardOpen = false;
 		Static(typeof(FlurryAnalyticsListener), "_instanceFound").SetValue(null, false);
 		Static(typeof(Analytics), "_currUserId").SetValue(null, null);
+		Static(typeof(LevelLoader), "leaving").SetValue(null, false);
 		var pool = (System.Collections.IList)Static(typeof(NodePool), "nodes").GetValue(null);
 		if (pool != null) pool.Clear();
 		Console.SetOut(log);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +9,9 @@ public class StageTests : InLevel
 	{
 		Run("frames 65");
 		Click(-700, 220);
-		Run("frames 70");
+		Run("frames 20");
+		Click(-700, 220);
+		Run("frames 48");
 		float y = Find("Text_levelName").transform.position.y;
 		Run("frames 80");
 		Assert.InRange(y, 750, 940);
@@ -41,10 +44,15 @@ public class StageTests : InLevel
 		PlayerPrefs.SetFloat("PathLength_Gluon", 95);
 		EnterLevel11();
 		Draw(-700, 300, 700, 300);
-		Run("key escape");
+		Run("key escape", "frames 20", "key escape", "frames 40");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.Equal(102, PlayerPrefs.GetFloat("PathLength_Gluon"), 3);
 		Assert.Contains("Achievement YOUR_ACHIEVEMENT_ID_GLUONDRAW100 at 100% not reported", Log);
 		Assert.Contains("Achievement YOUR_ACHIEVEMENT_ID_MUONDRAW100 at 0% not reported", Log);
+		// Escape while the level comes in.
+		Click(-700, 220);
+		Run("frames 90", "key escape");
+		Assert.Equal(2, Log.Split('\n').Count(l => l.StartsWith("EVENT : Level End 1-1")));
 	}
 
 	[Fact]
