@@ -72,13 +72,13 @@ public class PathRenderer : MonoBehaviour {
 		for( int segIdx = pathRend.Count-1; segIdx >= 0; segIdx--)
 			 if( idx >= segIdx ) {
 				pathRend[segIdx].currLineRend.SetVertexCount(pathRend[segIdx].currLocIdx+1);
-				return;
+				break;
 			 } else {
 				if (    pathRend[segIdx].oldLineRend != null)
 					Destroy(pathRend[segIdx].currLineRend.gameObject);
 				pathRend.RemoveAt(segIdx);
 			 }
-		underPathLineRend.SetVertexCount(idx);
+		underPathLineRend.SetVertexCount(idx + 1);
 	}
 
 	public void ResetPathRendVertPos(int nodeIdx, Vector3 nodePos) {

@@ -45,7 +45,7 @@ public class ResetPathGuideCont : MonoBehaviour {
         }
         // Requiring an empty list makes guides spawn once per drawing. Later SimTimeChanged calls
         // do nothing until ClearAllGuides empties the list.
-        if(allGuides.Count == 0 && currPlayer != null && !currPlayer.isInExit && Stage.i.StageTime - simTime <= C.timeOutThreshold) {
+        if(allGuides.Count == 0 && currPlayer != null && !currPlayer.path.isEmpty && !currPlayer.isInExit && Stage.i.StageTime - simTime <= C.timeOutThreshold) {
             // This is the step in nodes between guides, never below 1. Example: 23 nodes at 0.2
             // give a step of 4, so guides go at nodes 0, 4, 8 … 20.
             int pathIndexDiff = Mathf.Max(1, Mathf.FloorToInt(currPlayer.path.nodes.Count * PathPercentage));

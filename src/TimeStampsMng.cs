@@ -6,9 +6,9 @@ using System.Collections.Generic;
 public class TimeStampsMng {
 	public static void CreateLabels(PlayerPath path) {
 		InitStampsIfNeeded (path);
-		// Adds at most one label per new node, so a step that passes two label times leaves the
-		// second one for a later node. beforeLast must not already hold a stamp.
-		if (shouldCreateNewTimeStamp (path)
+		// Adds every label time that the new node's step passes, each on that step. beforeLast
+		// must not already hold a stamp.
+		while (shouldCreateNewTimeStamp (path)
 			&& path.beforeLast           .GetComponentInChildren<TimeStamp>() == null  ) {
 			TimeStamp timeStamp  		= AllocateNewStampFromPool (path);
 			timeStamp.init(path.nextTimeStampAt, path.beforeLast, path.lastNode);

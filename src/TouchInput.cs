@@ -103,10 +103,10 @@ public class TouchInput : MonoBehaviour {
 		return  (Origin - A).sqrMagnitude < (Origin - B).sqrMagnitude;}
 
 	void setCurrentPlayer () {
-		if (nodeHit != null)
-			currentPlayer = nodeHit.path.player;
-		else if (playerHit != null)
+		if (playerHit != null)
 			currentPlayer = playerHit;
+		else if (nodeHit != null)
+			currentPlayer = nodeHit.path.player;
 	}
 
 	void createPathIfNeeded(){

@@ -24,6 +24,7 @@ public class TransitionAnimator : MonoBehaviour {
 	public float				startTime;
 	public float				endTime;
 	public float				ratio;
+	private bool				targetsReversed;
 	#endregion
 	
 	#region MonoBehaviour methods
@@ -87,6 +88,10 @@ public class TransitionAnimator : MonoBehaviour {
 	public void initTransIn(){
 		float transitionTime			= Stage.i.TransInTime * transDurationPercent;
 		
+		// An earlier out transition swapped the pointers; the in transition runs toward the end
+		// pointer again.
+		if(targetsReversed)
+			reverseTargets();
 		// Example: TransInTime 2, transDurationPercent 0.5 and startOffsetPercent 0.5 give start
 		// at now+0.5 and end at now+1.
 		startTime						= C.time + startOffsetPercent * transitionTime;
@@ -112,6 +117,7 @@ public class TransitionAnimator : MonoBehaviour {
 		Transform tmpObj				= startObj;
 		startObj						= endObj;
 		endObj							= tmpObj;
+		targetsReversed					= !targetsReversed;
 	}
 	void Update () {
 		if(timeInTransitionRange()){

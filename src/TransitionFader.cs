@@ -49,6 +49,7 @@ public class TransitionFader : MonoBehaviour {
 	private float startTime;
 	private float endTime;
 	private float ratio;
+	private bool colorsReversed;
 	#endregion
 	
 	#region MonoBehaviour methods
@@ -96,6 +97,9 @@ public class TransitionFader : MonoBehaviour {
 	void initTransFadeIn(){
 		float transitionTime		= Stage.i.TransInTime * transDurationPercent;
 		
+		// An earlier out fade swapped the colours; the in fade runs from the original start again.
+		if(colorsReversed)
+			reverseColors();
 		startTime					= C.time + startOffsetPercent * transitionTime;
 		// The in window starts after the offset and lasts the full transitionTime. Example:
 		// TransInTime 2, percent 1 and offset 0.25 give start now+0.5 and end now+2.5.
@@ -116,6 +120,7 @@ public class TransitionFader : MonoBehaviour {
 			fo.origCol				= fo.targetCol;
 			fo.targetCol			= tmp;
 		}
+		colorsReversed				= !colorsReversed;
 	}
 	void Update () {
 		if(timeInTransitionRange()){

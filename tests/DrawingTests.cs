@@ -80,6 +80,7 @@ public class DrawingTests : InLevel
 		Run("down " + At(-200, 300));
 		PlayerPath p = Path("Gluon");
 		Assert.Equal(8, p.nodes.Count);
+		Assert.Equal(8, Line("Gluon", "UnderPath").vertices.Count);
 		Assert.Equal(2.625f, C.simTime);
 		Assert.Equal(12, p.nodesHolder.Cast<Transform>().Count(t => t.name.StartsWith("Disabled ~") && !t.gameObject.activeSelf));
 		Assert.Equal(new[] { "1", "2" }, p.GetComponentsInChildren<TextMesh>().Select(t => t.text));

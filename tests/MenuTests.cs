@@ -36,6 +36,7 @@ public class MenuTests : MenuTest
 		Run("down 324 768", "move 624 768", "up 924 768");
 		Assert.Equal(1, PlayerPrefs.GetInt("NextMenuWorld"));
 		Assert.False(Find("ArrowLeft").renderer.enabled);
+		Assert.False(Find("ArrowLeft").GetComponent<DebugSwipeWorldButton>().another.activeSelf);
 		// Quickly back to 2 and on to 3: world 3 is built again while its first thumbnails wait.
 		Click(950, 0);
 		Click(950, 0);
@@ -145,6 +146,7 @@ public class MenuTests : MenuTest
 		Run("frames 100");
 		Assert.Equal("Level1-2", After(1, 1));
 		Assert.Equal("MainMenu", After(1, 15));
+		Assert.Single(Host.SceneObjects, g => g.GetComponent<MenuPopup>() != null);
 		Assert.True(MenuPopup.i.SoftGate.activeSelf);
 		Assert.Same(Settings.GetGate(new LevelNumber(2, 1)), MenuPopup.i.currGate);
 		Click(600, 400);
