@@ -195,8 +195,8 @@ public class Analytics : MonoBehaviour
 		// Only the first such time is kept, which avoids the exception Dictionary.Add throws on a
 		// duplicate key. Times use three decimals: 2.5 becomes "2.500".
 		foreach(var pathTime in pathTimes)
-			if (!eventParams.ContainsKey(((UnityEngine.Object)pathTime.Key).name.ToLower() + "_path_length"))
-				eventParams.Add(((UnityEngine.Object)pathTime.Key).name.ToLower() + "_path_length",	pathTime.Value.ToString("0.000"));
+			if (!eventParams.ContainsKey(pathTime.Key.name.ToLower() + "_path_length"))
+				eventParams.Add(pathTime.Key.name.ToLower() + "_path_length",	pathTime.Value.ToString("0.000"));
 
 		LogEvent(eventName, eventParams);
 	}

@@ -24,7 +24,7 @@ public class MenuButtonLvlCreator : MonoBehaviour {
 			newButtonTrans.localPosition = new Vector3(x,y,0);
 			newButtonTrans.rotation = Quaternion.identity;
 			//after transform all set lets getr the level button componnent to give the button the right level settings
-			LevelButton lb = 	((Transform)newButtonTrans).GetComponent<LevelButton>();
+			LevelButton lb = 	newButtonTrans.GetComponent<LevelButton>();
 			lb.LvlSettings = kp.Value;
 			//open the first level in case its the first time loading the world/game
 			if(kp.Value.LevelLoadingOrder == 0)

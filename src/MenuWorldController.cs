@@ -71,7 +71,7 @@ public class MenuWorldController : MonoBehaviour {
 			return null;
 		Transform newWorldMenuTrans = new GameObject().transform;
 		newWorldMenuTrans.name = "World #" + worldNumber + " buttons";
-		MenuButtonLvlCreator bc = ((GameObject)newWorldMenuTrans.gameObject).AddComponent<MenuButtonLvlCreator>();
+		MenuButtonLvlCreator bc = newWorldMenuTrans.gameObject.AddComponent<MenuButtonLvlCreator>();
 		bc.CreateLevelButtons(worldNumber);
 
 		// A missing background prefab leaves the world without a background.
