@@ -75,7 +75,7 @@ public class Gate {
 			returnString += "Invite,";
 
 		// Example: "Gate|w=2:l=5:t=Soft:k[Stars=30,Share]". The trailing comma is trimmed.
-		return returnString.TrimEnd(new char[] { ',' }) + "]";
+		return returnString.TrimEnd(',') + "]";
 	}
 
 	public LevelNumber LevelNumber {get{return new LevelNumber(WorldId, Level);}}

@@ -98,9 +98,8 @@ public class MenuPopup : MonoBehaviour {
 		SoftGate.SetActive(true);
 		state = State.Trans;
 		targetPos = EndPos;
-		int neededStars = gate.StarsNeeded;
 		// Example: 12 collected of 30 needed shows "12/30".
-		SoftGateStarLabel.text = Settings.StarsCollected.ToString("00") + "/" + neededStars.ToString("00");
+		SoftGateStarLabel.text = Settings.StarsCollected.ToString("00") + "/" + gate.StarsNeeded.ToString("00");
 		currGate = gate;
 	}
 

@@ -76,7 +76,7 @@ public class Stage : MonoBehaviour {
 			if(levelTitle)
 			{
 				// Example: lvl 7 with name "Bridge" shows "07 | Bridge".
-				levelTitle.GetComponent<TextMesh>().text = System.String.Concat(Settings.CurrLevel.LevelNumber.lvl.ToString("00"), " | ", Settings.CurrLevel.LevelName);
+				levelTitle.GetComponent<TextMesh>().text = Settings.CurrLevel.LevelNumber.lvl.ToString("00") + " | " + Settings.CurrLevel.LevelName;
 			}
 
 		}
