@@ -37,11 +37,11 @@ public class DoorTimer : MonoBehaviour {
 		// A dot is added only once the fraction passes 0.3: 2.2 needs 2 dots and 2.4 needs 3. Dots
 		// are never removed, only deactivated.
 		while(Mathf.CeilToInt(newTime - 0.3f) > dots.Count) {
-			var go			= ((GameObject)Instantiate(C.i.TimerDot)).GetComponent<TimerDot>();
-			go.transform.parent = transform;
-			go.targetPosLocal = Vector3.zero;
-			go.targetScaleRatio= 1;
-			dots.Add(go);
+			var dot			= ((GameObject)Instantiate(C.i.TimerDot)).GetComponent<TimerDot>();
+			dot.transform.parent = transform;
+			dot.targetPosLocal = Vector3.zero;
+			dot.targetScaleRatio= 1;
+			dots.Add(dot);
 		}
 	}
 }

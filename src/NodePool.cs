@@ -12,13 +12,13 @@ public class NodePool {
 		// not decrease along the list. A node exactly at upToTime is kept.
 		for (int nodeIdx = pathNodes.Count -1; nodeIdx >= 0; nodeIdx--)
 			if(pathNodes[nodeIdx].pathTime > upToTime) {
-				Node hitNode = pathNodes[nodeIdx];
+				Node deletedNode = pathNodes[nodeIdx];
 				// Detaching stops child time stamps from being deactivated together with the
 				// pooled node.
-				hitNode.transform.DetachChildren();
-				hitNode.gameObject.SetActive(false);
-				hitNode.name = "Disabled ~ "+ hitNode.name;
-				nodes.Add(hitNode);
+				deletedNode.transform.DetachChildren();
+				deletedNode.gameObject.SetActive(false);
+				deletedNode.name = "Disabled ~ "+ deletedNode.name;
+				nodes.Add(deletedNode);
 				pathNodes.RemoveAt (nodeIdx);
 			} else break;
 	}

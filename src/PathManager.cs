@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class PathManager {
 	public static PlayerPath PathFactory(GamePlayer player) {
-		GameObject myGameObject = new GameObject("Path => " + player.transform.name);
-		PlayerPath path = myGameObject.AddComponent<PlayerPath>();
+		GameObject pathObject = new GameObject("Path => " + player.transform.name);
+		PlayerPath path = pathObject.AddComponent<PlayerPath>();
 		path.pathPlotter = new PathPlotter (path);
 		path.player = player;
 		path.nodes  = new System.Collections.Generic.List<Node>();
 
-		GameObject pathRenderer = new GameObject();
-		pathRenderer.name = player.name + "Path Renderer";
-		path.pathRenderer = pathRenderer.AddComponent<PathRenderer>();
+		GameObject rendererObject = new GameObject();
+		rendererObject.name = player.name + "Path Renderer";
+		path.pathRenderer = rendererObject.AddComponent<PathRenderer>();
 		path.pathRenderer.transform.parent = path.transform;
 		path.pathRenderer.Init(path);
 
@@ -22,8 +22,8 @@ public class PathManager {
 		return path;
 	}
 	
-	public static void AddNodeToPath(PlayerPath path, Vector3 newMousePosition, string isAutoNode = "") {
-		Node node = NodesMngr.CreateAndSetupNode(path, newMousePosition, isAutoNode);
+	public static void AddNodeToPath(PlayerPath path, Vector3 pNewNodePos, string AutoNodeSource = "") {
+		Node node = NodesMngr.CreateAndSetupNode(path, pNewNodePos, AutoNodeSource);
 
 		path.length = node.pathDistance;
 		TimeStampsMng.CreateLabels(path);

@@ -6,7 +6,7 @@ public class PathPlotter {
 		PlayerPath currPath;
 		AutoHider invalidAutoHider;
 
-		Vector3 _nnp;
+		Vector3 _newNodePos;
 
 		Vector3 lastNodePos;
 		Vector3 dirToNewNode;
@@ -26,9 +26,9 @@ public class PathPlotter {
 		/// step leaves the direction in step with the clipped position.
 		/// </summary>
 		Vector3 newNodePos {
-			get{ return _nnp; }
+			get{ return _newNodePos; }
 			set {
-				_nnp = value;
+				_newNodePos = value;
 				if( !currPath.isEmpty )
 					dirToNewNode = value - currPath.lastNode.pos;
 		}}

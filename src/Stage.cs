@@ -159,18 +159,18 @@ public class Stage : MonoBehaviour {
 	private void LogLevelEnd (Analytics.LevelEndType type)
 	{
 		// Players without a path are left out. A player listed twice would make Add throw.
-		Dictionary<GamePlayer, float> gpdic = new Dictionary<GamePlayer, float>();
+		Dictionary<GamePlayer, float> pathTimes = new Dictionary<GamePlayer, float>();
 		foreach (GamePlayer p in players)
 		{
 			if(p.path != null)
 			{
-				gpdic.Add(p, p.path.pathDuration);
+				pathTimes.Add(p, p.path.pathDuration);
 				SaveManager.SetPlayersGlobalPathLength(p.name, p.path.pathDuration);
 			}
 		}
 		GameCenterButon.CheckAndSetDrawAchievments();
 		Analytics.LogLevelEnded(type, Settings.CurrLevelNum, SaveManager.GetPlaythrough(Settings.CurrLevelNum), StarParker.i.StarsParked, deletionsPerStage);
-		Analytics.LogLevelEndPathTimes(type, Settings.CurrLevelNum, gpdic);
+		Analytics.LogLevelEndPathTimes(type, Settings.CurrLevelNum, pathTimes);
 	}
 
 	public void PlayersPathTouchedExit ()

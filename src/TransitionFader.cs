@@ -79,19 +79,19 @@ public class TransitionFader : MonoBehaviour {
 	void initObjToFade(){
 		objToFade				= new List<FadeObj>();
 		foreach(Renderer r in mainObj.GetComponentsInChildren<Renderer>()){
-			FadeObj tmp			= new FadeObj(r);
+			FadeObj fadeObj		= new FadeObj(r);
 			
 			// Only alpha is changed: multiplying by 0 or 1 keeps the RGB. When not reversed, the
 			// fade goes from invisible to the original alpha.
 			if(!reverse){
-				tmp.origCol.a	*= 0;
-				tmp.targetCol.a	*= 1;
+				fadeObj.origCol.a	*= 0;
+				fadeObj.targetCol.a	*= 1;
 			}else{
-				tmp.origCol.a	*= 1;
-				tmp.targetCol.a	*= 0;
+				fadeObj.origCol.a	*= 1;
+				fadeObj.targetCol.a	*= 0;
 			}
 			
-			objToFade.Add(tmp);
+			objToFade.Add(fadeObj);
 		}
 	}
 	void initTransFadeIn(){
